@@ -1,0 +1,7 @@
+/// <summary>
+/// Callbacks for a line being destroyed or despawned.
+/// </summary>
+public interface ILineListener {
+    void OnLineDestroyed();
+    void OnLineDeSpawned();
+}

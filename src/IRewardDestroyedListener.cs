@@ -1,0 +1,6 @@
+/// <summary>
+/// Single callback raised when a reward is destroyed.
+/// </summary>
+public interface IRewardDestroyedListener {
+    void OnRewardDestroyed();
+}

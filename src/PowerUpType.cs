@@ -1,0 +1,7 @@
+/// <summary>
+/// EXPLODE is currently the only power-up type.
+/// </summary>
+public enum PowerUpType
+{
+    EXPLODE
+}
