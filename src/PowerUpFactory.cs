@@ -4,7 +4,7 @@ public static class PowerUpFactory
 {
     public static GameObject GetRandomPowerUp()
     {
-       int i = Random.Range(0, 3);
+       int i = Random.Range(0, 4);
        if (i == 0)
        {
            // Prefabs load by name from a Resources folder. Resources.Load returns null when no

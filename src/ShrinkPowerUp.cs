@@ -22,9 +22,9 @@ public class ShrinkPowerUp : PowerUp
         float elapsedTime = 0.0f;
 
         Vector3 startSize = playert.localScale;
-        // shrinkSize and endSize are absolute scales, not multiples of startSize.
-        Vector3 shrinkSize = new Vector3(0.5f, 0.5f, 0.5f);
-        Vector3 endSize = Vector3.one;
+        // The ball shrinks to half of its own size, then grows back to it.
+        Vector3 shrinkSize = startSize * 0.5f;
+        Vector3 endSize = startSize;
 
 
         while (elapsedTime < timeToShrink)

@@ -54,7 +54,7 @@ public class SlowDownPowerUp : PowerUp
             elapsedTime += Time.deltaTime;
             float scale = Mathf.Lerp(0.25f, 1, elapsedTime / time);
             InternalGlobals.Instance.lineTimeScale = scale;
-            InternalGlobals.Instance.heatWaveMagnitude = (time - (elapsedTime / time)) * 0.01f;
+            InternalGlobals.Instance.heatWaveMagnitude = Mathf.Lerp(0.01f, 0, elapsedTime / time);
             yield return null; 
         }
         InternalGlobals.Instance.lineTimeScale = 1;

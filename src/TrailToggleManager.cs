@@ -26,6 +26,7 @@ public class TrailToggleManager : MonoBehaviour {
         buttons[index].color = selected;
 
         SetPurchasedTrails();
+        coinsText.text = "COINS:\n" + InternalGlobals.Instance.GetCoins().ToString();
     }
 
     /// <summary>
