@@ -54,7 +54,7 @@ public abstract class GameTest {
 		GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(typeof(T).Name, typeof(GameObject)));
 		go.GetComponent<PowerUp>().AddPowerUpListener(Scenes.spawner);
 		go.transform.position = Scenes.ball.transform.position;
-		Engine.Frame();
+		Engine.Run(0.05f);
 		Assert.Same(go.GetComponent<T>(), Scenes.ball.currentPowerUp);
 		return go.GetComponent<T>();
 	}
