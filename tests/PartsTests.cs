@@ -61,8 +61,9 @@ public class PartsTests : GameTest {
 	}
 
 	/// <summary>
-	/// On a screen of no width every segment runs up or down, so its control points are not pushed
-	/// in y: they stay on the chord, inside the screen, and the curve never turns back.
+	/// On a screen of no width, at x = 2 away from the ball, every segment runs up or down, so its
+	/// control points are not pushed in y: they stay on the chord, inside the screen, and the curve
+	/// never turns back.
 	/// </summary>
 	[Fact]
 	public void ControlPointsInsideTheScreenStayWhereTheyWere() {

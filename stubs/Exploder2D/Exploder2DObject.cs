@@ -7,7 +7,6 @@ using UnityEngine;
 namespace Exploder2D {
     public class Exploder2DObject : MonoBehaviour {
         public enum ExplosionState {
-            ExplosionStarted,
             ExplosionFinished
         }
 
