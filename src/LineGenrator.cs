@@ -28,8 +28,8 @@ public class LineGenrator : MonoBehaviour, ILineListener {
 		leftBorder = Camera.main.ViewportToWorldPoint(Vector3.zero).x;
 		rightBorder = Camera.main.ViewportToWorldPoint(Vector3.right).x;
 		
-		topBorder = Camera.main.ViewportToWorldPoint(Vector3.zero).y;
-		bottomBorder = Camera.main.ViewportToWorldPoint(Vector3.up).y;
+		topBorder = Camera.main.ViewportToWorldPoint(Vector3.up).y;
+		bottomBorder = Camera.main.ViewportToWorldPoint(Vector3.zero).y;
 	}
 
 	void Update () {

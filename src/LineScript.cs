@@ -172,10 +172,10 @@ public class LineScript : MonoBehaviour, ILineTeaserFinishedListener {
 		else{ v1.x += Random.Range(-20f, 20f); v2.x += Random.Range(-20f, 20f); }
 
 		v1.x = Mathf.Clamp(v1.x, _leftBorder, _rightBorder);
-		v1.y = Mathf.Clamp(v1.y, _topBorder, _bottomBorder);
+		v1.y = Mathf.Clamp(v1.y, _bottomBorder, _topBorder);
 
 		v2.x = Mathf.Clamp(v2.x, _leftBorder, _rightBorder);
-		v2.y = Mathf.Clamp(v2.y, _topBorder, _bottomBorder);
+		v2.y = Mathf.Clamp(v2.y, _bottomBorder, _topBorder);
 
 		Vector3 currPos = startPos;
 		positions.Add(currPos);
@@ -228,10 +228,10 @@ public class LineScript : MonoBehaviour, ILineTeaserFinishedListener {
 		else{ v1.x += Random.Range(-20f, 20f); v2.x += Random.Range(-20f, 20f); }
 		
 		v1.x = Mathf.Clamp(v1.x, _leftBorder, _rightBorder);
-		v1.y = Mathf.Clamp(v1.y, _topBorder, _bottomBorder);
+		v1.y = Mathf.Clamp(v1.y, _bottomBorder, _topBorder);
 		
 		v2.x = Mathf.Clamp(v2.x, _leftBorder, _rightBorder);
-		v2.y = Mathf.Clamp(v2.y, _topBorder, _bottomBorder);
+		v2.y = Mathf.Clamp(v2.y, _bottomBorder, _topBorder);
 		
 		Vector3 currPos = startPos;
 		// This repeats the previous segment's end point, so the polyline stays continuous.

@@ -163,10 +163,13 @@ public class GameTests : GameTest {
 	[Fact]
 	public void TriShotFiresThreeShotsThatKillALineAndLeaveAPassingHitEffect() {
 		LoadGame(1);
+		// Spots from where the straight shot's first step, 0.33 up, ends on a point of the line.
+		System.Func<Vector2[], System.Collections.Generic.IEnumerable<Vector2>> spots = points => points.Select(p => p - Vector2.up * 0.33f)
+			.Where(p => Mathf.Abs(p.x) < 2.5f && p.y > -4.5f && Physics2D.OverlapCircleAll(p, 0.15f).Length == 0);
+		Until(() => spots(LiveLinePoints()).Any(), 8);
 		Vector2[] line = FrozenLine();
 		Hold<TriShotPowerUp>();
-		Scenes.ball.transform.position = line.Select(p => p - Vector2.up * 0.4f)
-			.First(p => Mathf.Abs(p.x) < 2.5f && p.y > -4.5f && Physics2D.OverlapCircleAll(p, 0.15f).Length == 0);
+		Scenes.ball.transform.position = spots(line).First();
 		Engine.Frame();
 		Press();
 		float[] angles = All<TriShot>().Select(s => Mathf.Atan2(s.GetComponent<Rigidbody2D>().velocity.x, s.GetComponent<Rigidbody2D>().velocity.y) * Mathf.Rad2Deg).OrderBy(a => a).ToArray();

@@ -61,26 +61,31 @@ public class PartsTests : GameTest {
 	}
 
 	/// <summary>
-	/// On a screen of no width, at x = 2 away from the ball, every segment runs up or down, so its
+	/// On a screen of no width, with the ball away, the generator's lines run up or down, so their
 	/// control points are not pushed in y: they stay on the chord, inside the screen, and the curve
 	/// never turns back.
 	/// </summary>
 	[Fact]
 	public void ControlPointsInsideTheScreenStayWhereTheyWere() {
+		Screen.width = 0;
 		LoadGame(0);
 		LineGenrator generator = Scenes.lineGenerator;
-		for (int seed = 0; seed < 4; seed++) {
-			UnityEngine.Random.InitState(seed);
-			LineScript line = ((GameObject)Object.Instantiate(generator.LinePreFab)).GetComponent<LineScript>();
-			line.Init(2, 2, -5, 5, 100, 1, generator.teaserPreFab, generator);
-			LineRenderer drawn = line.GetComponent<LineRenderer>();
-			for (int frame = 0; frame < 8 * 60 && line != null; frame++) {
-				Engine.Frame();
+		generator.numberOfBounces = 1;
+		generator.currentSpeed = 100;
+		Scenes.ball.gameObject.SetActive(false);
+		generator.OnLineDeSpawned();
+		HashSet<LineScript> seen = new HashSet<LineScript>();
+		for (int frame = 0; frame < 20 * 60; frame++) {
+			Engine.Frame();
+			foreach (LineScript line in Object.FindObjectsOfType<LineScript>().Where(l => l.tag == "Line")) {
+				seen.Add(line);
+				LineRenderer drawn = line.GetComponent<LineRenderer>();
 				float[] ys = Enumerable.Range(0, drawn.positionCount).Select(i => drawn.GetPosition(i).y).ToArray();
 				float direction = ys.Length > 1 && ys[ys.Length - 1] < ys[0] ? -1 : 1;
 				for (int i = 1; i < ys.Length; i++)
-					Assert.True((ys[i] - ys[i - 1]) * direction > -0.1f, "seed " + seed + " turns back at " + ys[i]);
+					Assert.True((ys[i] - ys[i - 1]) * direction > -0.1f, "line " + seen.Count + " turns back at " + ys[i]);
 			}
 		}
+		Assert.True(seen.Count >= 3, seen.Count + " lines");
 	}
 }
