@@ -61,7 +61,7 @@ public class PartsTests : GameTest {
 	}
 
 	/// <summary>
-	/// On a screen of no width, with the ball away, the generator's lines run up or down, so their
+	/// On a screen of no width, with the ball switched off, the generator's lines run up or down, so their
 	/// control points are not pushed in y: they stay on the chord, inside the screen, and the curve
 	/// never turns back.
 	/// </summary>
