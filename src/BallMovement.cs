@@ -50,10 +50,8 @@ public class BallMovement : MonoBehaviour
 		//set up the boundries for the ball so can't go outside the camera
 		rightBoundary = (width / 2) - (GetComponent<SpriteRenderer>().bounds.size.x / 2) ;
 		leftBoundary = -(width / 2) + (GetComponent<SpriteRenderer>().bounds.size.x / 2) ;
-		// topBoundary holds the lower y limit and bottomBoundary the upper one. The clamp in
-		// FixedUpdate passes them as min and max in that order.
-		topBoundary = -(top / 2) + (GetComponent<SpriteRenderer>().bounds.size.y / 2) ;
-		bottomBoundary = (top / 2) - (GetComponent<SpriteRenderer>().bounds.size.y / 2) ;
+		bottomBoundary = -(top / 2) + (GetComponent<SpriteRenderer>().bounds.size.y / 2) ;
+		topBoundary = (top / 2) - (GetComponent<SpriteRenderer>().bounds.size.y / 2) ;
 
 		// Copies the material colour onto the sprite colour.
 		GetComponent<SpriteRenderer> ().color = GetComponent<SpriteRenderer> ().material.color;
@@ -131,7 +129,7 @@ public class BallMovement : MonoBehaviour
         body.velocity = Vector2.Lerp(body.velocity, diff * speed, Time.fixedDeltaTime * speed);
 
         // The clamp runs after physics has moved the ball, and it also forces z back to 0.
-        transform.position = new Vector3(Mathf.Clamp(transform.position.x, leftBoundary, rightBoundary),Mathf.Clamp(transform.position.y, topBoundary, bottomBoundary),0);
+        transform.position = new Vector3(Mathf.Clamp(transform.position.x, leftBoundary, rightBoundary),Mathf.Clamp(transform.position.y, bottomBoundary, topBoundary),0);
 
         //do the rotation of it towards the movement direction
         if (diff.x > 0.04f || diff.x < -0.04f || diff.y > 0.04f || diff.y < -0.04f)
