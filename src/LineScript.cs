@@ -30,7 +30,7 @@ public class LineScript : MonoBehaviour, ILineTeaserFinishedListener {
 	
 	List<Vector3> positions;
 	List<Vector2> edgePositions;
-	EdgeCollider2D pc;
+	EdgeCollider2D edgeCollider;
 
 	bool nextPlot;
 	bool loaded;
@@ -86,7 +86,7 @@ public class LineScript : MonoBehaviour, ILineTeaserFinishedListener {
 	{
 
 		lineListener = listener;
-		pc = GetComponent<EdgeCollider2D>();
+		edgeCollider = GetComponent<EdgeCollider2D>();
 
 		timeForDraw = drawTime;
 		numOfLines = numOfBounces;
@@ -146,8 +146,8 @@ public class LineScript : MonoBehaviour, ILineTeaserFinishedListener {
 
 			if(edgePositions.Count > 1)
 			{
-				pc.points = edgePositions.ToArray();
-				pc.enabled = true;
+				edgeCollider.points = edgePositions.ToArray();
+				edgeCollider.enabled = true;
 			}
 			yield return null;
 		}
@@ -197,8 +197,8 @@ public class LineScript : MonoBehaviour, ILineTeaserFinishedListener {
 
 			if(edgePositions.Count > 1)
 			{
-				pc.points = edgePositions.ToArray();
-				pc.enabled = true;
+				edgeCollider.points = edgePositions.ToArray();
+				edgeCollider.enabled = true;
 			}
 			yield return null;
 		}
@@ -281,8 +281,8 @@ public class LineScript : MonoBehaviour, ILineTeaserFinishedListener {
 			// EdgeCollider2D needs at least two points.
 			if(edgePositions.Count > 1)
 			{
-				pc.points = edgePositions.ToArray();
-				pc.enabled = true;
+				edgeCollider.points = edgePositions.ToArray();
+				edgeCollider.enabled = true;
 			}
 
 			yield return null;
@@ -345,7 +345,7 @@ public class LineScript : MonoBehaviour, ILineTeaserFinishedListener {
 					edgePositions.RemoveAt(0);
 					lr.SetVertexCount(positions.Count);
 					lr.SetPositions(positions.ToArray());
-					pc.points = edgePositions.ToArray();
+					edgeCollider.points = edgePositions.ToArray();
 				}
 				else
 				{
