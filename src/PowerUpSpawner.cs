@@ -75,7 +75,7 @@ public class PowerUpSpawner : MonoBehaviour, IPowerUpListener
     {
         yield return new WaitForSeconds(t);
 
-        GameObject sPP = (GameObject)Instantiate(PowerUpFactory.GetRandomPowerUp());
-        sPP.GetComponent<PowerUp>().AddPowerUpListener(this);
+        GameObject powerUp = (GameObject)Instantiate(PowerUpFactory.GetRandomPowerUp());
+        powerUp.GetComponent<PowerUp>().AddPowerUpListener(this);
     }
 }
