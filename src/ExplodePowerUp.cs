@@ -5,11 +5,11 @@ public class ExplodePowerUp : PowerUp
 {
 
     public GameObject explosionPreFab;
-    Transform playert;
+    Transform player;
 
     public override void Activate(Transform playerTransform)
     {
-        playert = playerTransform;
+        player = playerTransform;
         TriggerPowerBreak();
     }
 
@@ -23,15 +23,15 @@ public class ExplodePowerUp : PowerUp
 
     IEnumerator PowerOn(float animationTime)
     {
-        GameObject tempExplosion = Instantiate(explosionPreFab, playert.position, Quaternion.identity) as GameObject;
-        tempExplosion.transform.localScale = new Vector3(playert.localScale.x, playert.localScale.y, 0);
+        GameObject tempExplosion = Instantiate(explosionPreFab, player.position, Quaternion.identity) as GameObject;
+        tempExplosion.transform.localScale = new Vector3(player.localScale.x, player.localScale.y, 0);
         float elapsedTime = 0.0f;
         float startScale = tempExplosion.transform.localScale.x;
         // The final scale is startScale + 4 * startScale, which is five times the ball's scale.
         float explosionRadius = startScale * 4f;
 
         // The centre is fixed where the ball was at activation and does not follow it afterwards.
-        Vector2 explosionPoint = playert.position;
+        Vector2 explosionPoint = player.position;
 
         //Explosion visualization and logic.
         while (elapsedTime < animationTime)

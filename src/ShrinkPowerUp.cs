@@ -3,13 +3,13 @@ using UnityEngine;
 
 public class ShrinkPowerUp : PowerUp
 {
-    Transform playert;
+    Transform player;
 
     public override void Activate(Transform playerTransform)
     {
         // Setting CastingPowerUp makes SlowDownPowerUp ignore activation until this one finishes.
         InternalGlobals.Instance.CastingPowerUp = true;
-        playert = playerTransform;
+        player = playerTransform;
 
         GetComponent<AudioSource>().Play();
         _listener.OnPowerUpUsed();
@@ -21,7 +21,7 @@ public class ShrinkPowerUp : PowerUp
     {
         float elapsedTime = 0.0f;
 
-        Vector3 startSize = playert.localScale;
+        Vector3 startSize = player.localScale;
         // The ball shrinks to half of its own size, then grows back to it.
         Vector3 shrinkSize = startSize * 0.5f;
         Vector3 endSize = startSize;
@@ -31,10 +31,10 @@ public class ShrinkPowerUp : PowerUp
         {
             elapsedTime += Time.deltaTime;
             // Lerp clamps t, so a frame that overshoots timeToShrink still lands on shrinkSize.
-            playert.localScale = Vector3.Lerp(startSize, shrinkSize, elapsedTime / timeToShrink);
+            player.localScale = Vector3.Lerp(startSize, shrinkSize, elapsedTime / timeToShrink);
             yield return null; 
         }
-        playert.localScale = shrinkSize;
+        player.localScale = shrinkSize;
 
         yield return new WaitForSeconds(timeToStay);
 
@@ -43,11 +43,11 @@ public class ShrinkPowerUp : PowerUp
         while (elapsedTime < timeToGrow)
         {
             elapsedTime += Time.deltaTime;
-            playert.localScale = Vector3.Lerp(shrinkSize, endSize, elapsedTime / timeToGrow);
+            player.localScale = Vector3.Lerp(shrinkSize, endSize, elapsedTime / timeToGrow);
             yield return null; 
         }
 
-        playert.localScale = endSize;
+        player.localScale = endSize;
 
         // The flag is released only after the ball has regrown. Die then removes this object 3 s
         // later.

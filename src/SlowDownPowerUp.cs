@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class SlowDownPowerUp : PowerUp
 {
-    Transform playert;
+    Transform player;
 
     public AudioClip slowDownClip;
     public AudioClip speedUpClip;
@@ -18,7 +18,7 @@ public class SlowDownPowerUp : PowerUp
             return;
         }            
 
-        playert = playerTransform;
+        player = playerTransform;
         audioSource = GetComponent<AudioSource>();
         _listener.OnPowerUpUsed();
         // The whole effect lasts about 4 seconds: a 0.7 s ramp down, a 2.6 s hold and a 0.7 s ramp

@@ -4,7 +4,7 @@ public class TriShotPowerUp : PowerUp
 {
 
 
-    Transform playert;//player transform
+    Transform player;
 
     public GameObject triShotPreFab;
     public float shotSpeed = 10f;
@@ -12,7 +12,7 @@ public class TriShotPowerUp : PowerUp
 
     public override void Activate(Transform playerTransform)
     {
-        playert = playerTransform;
+        player = playerTransform;
         TriggerPowerUp();
     }
 
@@ -24,21 +24,21 @@ public class TriShotPowerUp : PowerUp
         _listener.OnPowerUpUsed();
 
         //shot forward
-        Vector3 pos = playert.Find("Projectile Point").transform.position;
-        GameObject pTS = Instantiate(triShotPreFab, pos, playert.rotation) as GameObject;
-        pTS.GetComponent<Rigidbody2D>().AddForce(playert.rotation * Vector2.up * shotSpeed);
+        Vector3 pos = player.Find("Projectile Point").transform.position;
+        GameObject forwardShot = Instantiate(triShotPreFab, pos, player.rotation) as GameObject;
+        forwardShot.GetComponent<Rigidbody2D>().AddForce(player.rotation * Vector2.up * shotSpeed);
 
         //shot left
-        Quaternion lRot = Quaternion.Euler(playert.rotation.eulerAngles + new Vector3(0, 0, 30));
+        Quaternion lRot = Quaternion.Euler(player.rotation.eulerAngles + new Vector3(0, 0, 30));
         // Side shots turn the player's facing by plus or minus 30 degrees about Z. Each force uses
         // its own rotation, so the three shots spread.
-        GameObject pTSL = Instantiate(triShotPreFab, pos, lRot) as GameObject;
-        pTSL.GetComponent<Rigidbody2D>().AddForce(lRot * Vector2.up * shotSpeed);
+        GameObject leftShot = Instantiate(triShotPreFab, pos, lRot) as GameObject;
+        leftShot.GetComponent<Rigidbody2D>().AddForce(lRot * Vector2.up * shotSpeed);
 
         //shot right
-        Quaternion rRot = Quaternion.Euler(playert.rotation.eulerAngles + new Vector3(0, 0, -30));
-        GameObject pTSR = Instantiate(triShotPreFab, pos, rRot) as GameObject;
-        pTSR.GetComponent<Rigidbody2D>().AddForce(rRot * Vector2.up * shotSpeed);
+        Quaternion rRot = Quaternion.Euler(player.rotation.eulerAngles + new Vector3(0, 0, -30));
+        GameObject rightShot = Instantiate(triShotPreFab, pos, rRot) as GameObject;
+        rightShot.GetComponent<Rigidbody2D>().AddForce(rRot * Vector2.up * shotSpeed);
 
         // Only one volley per pickup.
         Die();
