@@ -4,7 +4,6 @@ using UnityEngine;
 
 
 public class LineGenrator : MonoBehaviour, ILineListener {
-	// Field..
 	private float leftBorder;
 	private float rightBorder;
 	private float topBorder;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 
 public class LineTeaserScript : MonoBehaviour {
-	// Field..
 	ILineTeaserFinishedListener listener;
 
 
