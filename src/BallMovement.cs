@@ -65,7 +65,7 @@ public class BallMovement : MonoBehaviour
     void CalibrateAccelerometer()
     {
         Vector3 accelerationSnapshot = Input.acceleration;
-        Quaternion rotateQuaternion = Quaternion.FromToRotation(new Vector3(0.0f, 0.0f, -1.0f), accelerationSnapshot);
+        Quaternion rotateQuaternion = Quaternion.FromToRotation(Vector3.back, accelerationSnapshot);
         calibrationQuaternion = Quaternion.Inverse(rotateQuaternion);
     }
 

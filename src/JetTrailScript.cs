@@ -15,6 +15,6 @@ public class JetTrailScript : MonoBehaviour
 	void Update () 
     {
         // startRotation is in radians. z plus 90 degrees is converted, so z = 0 gives pi/2.
-        sys.startRotation = ((parentT.rotation.eulerAngles.z + 90)*Mathf.PI)/180f ;
+        sys.startRotation = (parentT.rotation.eulerAngles.z + 90) * Mathf.Deg2Rad;
 	}
 }

@@ -70,7 +70,7 @@ public abstract class PowerUp : MonoBehaviour
             rend.material.color = new Color(rend.material.color.r, rend.material.color.g, rend.material.color.b, (timeForFade - fadeTime) / timeForFade);
         }
         // The last step can overshoot below zero, so the colour is set to fully transparent.
-        rend.material.color = new Color(0, 0, 0, 0);
+        rend.material.color = Color.clear;
         rend.enabled = false;
 
         if (despawn)

@@ -65,8 +65,8 @@ public class SlideInOutButtonScript : MonoBehaviour
     {
         isMoving = true;
 
-        Color outColor = new Color(1f, 1f, 1f, 1f);
-        Color inColor = new Color(1f, 1f, 1f, 1f);
+        Color outColor = Color.white;
+        Color inColor = Color.white;
 
         var elapsedTime = 0.0f;
 
@@ -111,8 +111,8 @@ public class SlideInOutButtonScript : MonoBehaviour
     {
         isMoving = true;
 
-        Color outColor = new Color(1f, 1f, 1f, 1f);
-        Color inColor = new Color(1f, 1f, 1f, 1f);
+        Color outColor = Color.white;
+        Color inColor = Color.white;
 
         var elapsedTime = 0.0f;
 

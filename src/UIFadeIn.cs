@@ -34,7 +34,7 @@ public class UIFadeIn : MonoBehaviour {
         }
         // The end state is forced, since the last frame may overshoot to a slightly negative
         // alpha.
-        rend.color = new Color(0, 0, 0, 0);
+        rend.color = Color.clear;
         rend.enabled = false;
     }
 }

@@ -63,7 +63,7 @@ namespace UnityEngine {
         internal static void Reset() {
             EndFrame();
             axes.Clear();
-            acceleration = new Vector3(0, 0, -1);
+            acceleration = Vector3.back;
         }
 
         static Input() {
