@@ -42,7 +42,7 @@ public class BallMovement : MonoBehaviour
 		body = GetComponent<Rigidbody2D>();
 		//get the coordinates of the edge of the camera		
 		float top = Camera.main.orthographicSize * 2;
-		float width = top / Screen.height * Screen.width * 1.0f;
+		float width = top / Screen.height * Screen.width;
 		//scale the ball depending on the screen size
 		float scale = Mathf.Sqrt(width*top/2)/(40);
 		transform.localScale = new Vector3 (scale, scale, 1);

@@ -16,7 +16,7 @@ public abstract class PowerUp : MonoBehaviour
     void Awake()
     {
         float top = Camera.main.orthographicSize * 2;
-        float width = top / Screen.height * Screen.width * 1.0f;
+        float width = top / Screen.height * Screen.width;
 		//scale the power up depending on the screen size
 		float scale = Mathf.Sqrt(width*top/2)/(48);
 
